@@ -2,6 +2,7 @@
 // with plain behaviour; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Foundation;
 using ObjCRuntime;
 
@@ -76,6 +77,13 @@ namespace AppKit
 
     public class NSView : NSObject
     {
+        internal readonly List<NSView> subviews = new List<NSView>();
+
+        public NSView[] Subviews
+        {
+            get { return subviews.ToArray(); }
+        }
+
         public NSWindow Window { get; internal set; }
         public bool Hidden { get; set; }
         public string Identifier { get; set; }
@@ -121,6 +129,17 @@ namespace AppKit
         public string Title { get; set; } = "";
         public Selector Action { get; set; }
         public NSObject Target { get; set; }
+
+        // Sends the button's action: calls the target's method whose [Action] names the selector.
+        public void PerformClick(NSObject sender)
+        {
+            foreach (MethodInfo method in Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ActionAttribute action = method.GetCustomAttribute<ActionAttribute>();
+                if (action != null && action.Selector == Action.Name)
+                    method.Invoke(Target, new object[] { sender });
+            }
+        }
     }
 
     public class NSAlert : NSObject

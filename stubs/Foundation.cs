@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Mac's Foundation where there is no macOS: only the members that src/ calls.
 using System;
+using System.Reflection;
 
 namespace Foundation
 {
@@ -15,6 +16,13 @@ namespace Foundation
 
         public void Dispose()
         {
+        }
+
+        // Key-value coding: the outlet property of that name.
+        public NSObject ValueForKey(NSString key)
+        {
+            PropertyInfo property = GetType().GetProperty(key.ToString(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return property == null ? null : (NSObject)property.GetValue(this);
         }
     }
 
