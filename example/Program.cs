@@ -74,9 +74,10 @@ namespace Example
         static void Files(string[] files)
         {
             Tab1UTableDataSource dataSource = new Tab1UTableDataSource();
-            foreach (string file in files)
+            string[][] pairs = files.Select(file => file.Split(new[] { '=' }, 2)).ToArray();
+            foreach (string[] pair in pairs)
             {
-                dataSource.Tab1UTableList.Add(new Tab1UTable(file.Split('=')[0], ""));
+                dataSource.Tab1UTableList.Add(new Tab1UTable(pair[0], ""));
                 Constants.inputListUPass.Add("");
             }
             NSTableView table = new NSTableView();
@@ -85,10 +86,10 @@ namespace Example
             Tab1UTableDelegate tableDelegate = new Tab1UTableDelegate(dataSource);
             PrintRows(table, dataSource, tableDelegate);
 
-            for (int row = 0; row < files.Length; row++)
+            for (int row = 0; row < pairs.Length; row++)
             {
                 NSTextField cell = (NSTextField)tableDelegate.GetViewForItem(table, table.TableColumns()[1], row);
-                cell.StringValue = files[row].Substring(files[row].IndexOf('=') + 1);
+                cell.StringValue = pairs[row].Length > 1 ? pairs[row][1] : "";
                 cell.DidEndEditing(new NSNotification());
             }
             PrintRows(table, dataSource, tableDelegate);

@@ -21,8 +21,13 @@ namespace Foundation
         // Key-value coding: the outlet property of that name.
         public NSObject ValueForKey(NSString key)
         {
-            PropertyInfo property = GetType().GetProperty(key.ToString(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            PropertyInfo property = OutletProperty(key.ToString());
             return property == null ? null : (NSObject)property.GetValue(this);
+        }
+
+        internal PropertyInfo OutletProperty(string name)
+        {
+            return GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         }
     }
 

@@ -39,21 +39,20 @@ namespace AppKit
             foreach (XElement element in scene.Element("view").Element("subviews").Elements())
             {
                 string title = (string)element.Element(element.Name + "Cell")?.Attribute("title") ?? "";
-                NSView view = new NSTextField { StringValue = title };
+                NSView view;
                 if (element.Name == "button")
                 {
                     XElement action = element.Descendants("action").First();
                     view = new NSButton { Title = title, Target = controller, Action = new Selector((string)action.Attribute("selector")) };
                 }
+                else
+                    view = new NSTextField { StringValue = title };
                 controller.View.subviews.Add(view);
                 views[(string)element.Attribute("id")] = view;
             }
 
             foreach (XElement outlet in scene.Element("connections").Elements("outlet"))
-            {
-                PropertyInfo property = type.GetProperty((string)outlet.Attribute("property"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                property.SetValue(controller, views[(string)outlet.Attribute("destination")]);
-            }
+                controller.OutletProperty((string)outlet.Attribute("property")).SetValue(controller, views[(string)outlet.Attribute("destination")]);
             return controller;
         }
     }

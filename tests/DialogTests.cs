@@ -26,13 +26,18 @@ namespace MacMBoxExport.Tests
             return (NSTextField)dialog.ValueForKey((NSString)outlet);
         }
 
-        // Clicks the button of that title and gives what the dialog printed.
-        private static string Click(NSViewController dialog, string title)
+        private static string Printed(Action action)
         {
             var output = new StringWriter();
             Console.SetOut(output);
-            dialog.View.Subviews.OfType<NSButton>().Single(b => b.Title == title).PerformClick(dialog);
+            action();
             return output.ToString();
+        }
+
+        // Clicks the button of that title and gives what the dialog printed.
+        private static string Click(NSViewController dialog, string title)
+        {
+            return Printed(() => dialog.View.Subviews.OfType<NSButton>().Single(b => b.Title == title).PerformClick(dialog));
         }
 
         [Fact]
@@ -86,10 +91,9 @@ namespace MacMBoxExport.Tests
             File.Delete(ProductDir + "/Config.plist");
             string logPath = ProductDir + "/ErrorLog.txt";
             int logLength = File.Exists(logPath) ? File.ReadAllText(logPath).Length : 0;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            Assert.Equal("1", activate.ReadEntryFromConfigFile("Config.plist", "Email:"));
-            Assert.Contains("Product config file is missing", output.ToString());
+            string read = null;
+            Assert.Contains("Product config file is missing", Printed(() => read = activate.ReadEntryFromConfigFile("Config.plist", "Email:")));
+            Assert.Equal("1", read);
             Assert.Contains("in ActivateLicDlg.RConfig", File.ReadAllText(logPath).Substring(logLength));
         }
     }
