@@ -31,14 +31,16 @@ namespace MacMBoxExport
             try
             {
                 ProdNameLabelText.StringValue = Constants.PRODUCTNAMEFORIMAGE1;
-                View.Window.StandardWindowButton(NSWindowButton.ZoomButton).Hidden = true;
+                if (View.Window != null)
+                    View.Window.StandardWindowButton(NSWindowButton.ZoomButton).Hidden = true;
 
                 Text1.StringValue = Constants.ABOUTUS_VERSION;
                 Text2.StringValue = Constants.ABOUTUS_COPYRIGHT;
             }
-            catch
+            catch (Exception ex)
             {
-                return;
+                String strExp = string.Format("{0} exception caught", ex);
+                Log.WriteErrorLog(" " + strExp + " in AboutUsDlg.ViewWillAppear");
             }
         }
 

@@ -39,7 +39,8 @@ namespace MacMBoxExport
             try
             {
                 ProdNameLabelText.StringValue = Constants.PRODUCTNAMEFORIMAGE1;
-                View.Window.StandardWindowButton(NSWindowButton.ZoomButton).Hidden = true;
+                if (View.Window != null)
+                    View.Window.StandardWindowButton(NSWindowButton.ZoomButton).Hidden = true;
                 strConfigBasePath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                 CONFIGFILEPATH = strConfigBasePath + "/" + Constants.PRODUCTNAMEDIR;
                 CONFIGFILENAMEWITHPATH = CONFIGFILEPATH + "/" + Constants.CONFIGFILE;

@@ -12,9 +12,14 @@ namespace MacMBoxExport.Tests
     {
         private static readonly string ProductDir = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/PSTUnlock";
 
+        private static T Load<T>(string identifier) where T : NSViewController
+        {
+            return (T)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier(identifier);
+        }
+
         private static T Open<T>(string identifier) where T : NSViewController
         {
-            var dialog = (T)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier(identifier);
+            var dialog = Load<T>(identifier);
             var presentor = new NSViewController();
             typeof(T).GetProperty("Presentor").SetValue(dialog, presentor);
             presentor.PresentViewControllerAsModalWindow(dialog);
@@ -52,6 +57,12 @@ namespace MacMBoxExport.Tests
 
             Click(about, "OK");
             Assert.Null(about.View.Window);
+
+            // AppKit may call ViewWillAppear before the view is in its window.
+            var early = Load<AboutUsDlg>("AboutUsDlg");
+            early.ViewWillAppear();
+            Assert.Equal(Constants.ABOUTUS_VERSION, Field(early, "Text1").StringValue);
+            Assert.Equal(Constants.ABOUTUS_COPYRIGHT, Field(early, "Text2").StringValue);
         }
 
         [Fact]
@@ -87,6 +98,10 @@ namespace MacMBoxExport.Tests
             Assert.Equal(2, lines.Length);
             Assert.DoesNotContain(lines, l => l.Contains("a@b.example") || l.Contains("config File"));
             Assert.Equal("a@b.example", activate.ReadEntryFromConfigFile("Config.plist", "Email:"));
+            // AppKit may call ViewWillAppear before the view is in its window.
+            var early = Load<ActivateLicDlg>("ActivateLicDlg");
+            early.ViewWillAppear();
+            Assert.Equal("a@b.example", early.ReadEntryFromConfigFile("Config.plist", "Email:"));
 
             File.Delete(ProductDir + "/Config.plist");
             string logPath = ProductDir + "/ErrorLog.txt";
