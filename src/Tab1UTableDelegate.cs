@@ -60,8 +60,7 @@ namespace MacMBoxExport
 
             view.EditingEnded += (object sender, EventArgs e) =>
             {
-                string str = view.Identifier;
-                switch (str)
+                switch (view.Identifier)
                 {
                     case "PST Files/ Folders":
                         DataSource.Tab1UTableList[(int)view.Tag].Title = view.StringValue;
@@ -76,7 +75,7 @@ namespace MacMBoxExport
             };
 
             // Setup view based on the column selected
-            view.Tag = (int)row;
+            view.Tag = row;
             switch (tableColumn.Title)
             {
                 case "PST Files/ Folders":
