@@ -88,11 +88,11 @@ namespace MacMBoxExport
                 }
                 else
                 {
-                    NodeU Node = item as NodeU;
+                    NodeU node = item as NodeU;
 
-                    if (Node != null)
+                    if (node != null)
                     {
-                        objValue = (NSString)Node.Name;
+                        objValue = (NSString)node.Name;
                     }
                     else
                     {
